@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         public const float frameTime = 1f / 60;
         public const float gravity = -9.81f;
-        public static float time { get; private set; }
+        static float time;
 
         static readonly List<(IEnumerator routine, float until)> waiting = new List<(IEnumerator, float)>();
         static HashSet<(BoxCollider2D, BoxCollider2D)> touching = new HashSet<(BoxCollider2D, BoxCollider2D)>();

@@ -209,7 +209,6 @@ namespace UnityEngine
 
         public override bool Equals(object obj) => obj is Vector2 v && this == v;
         public override int GetHashCode() => (x, y).GetHashCode();
-        public override string ToString() => FormattableString.Invariant($"({x:0.00}, {y:0.00})");
     }
 
     public struct Vector3
