@@ -21,10 +21,17 @@ namespace UnityEngine
     {
         public Vector2 size = new Vector2(1, 1);
 
-        internal bool Overlaps(BoxCollider2D other)
+        // How deep the two boxes reach into each other on each axis.
+        internal Vector2 Depth(BoxCollider2D other)
         {
             Vector2 d = transform.position - other.transform.position;
-            return Math.Abs(d.x) < (size.x + other.size.x) / 2 && Math.Abs(d.y) < (size.y + other.size.y) / 2;
+            return new Vector2((size.x + other.size.x) / 2 - Math.Abs(d.x), (size.y + other.size.y) / 2 - Math.Abs(d.y));
+        }
+
+        internal bool Overlaps(BoxCollider2D other)
+        {
+            Vector2 depth = Depth(other);
+            return depth.x > 0 && depth.y > 0;
         }
     }
 

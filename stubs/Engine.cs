@@ -101,17 +101,15 @@ namespace UnityEngine
                 }
                 foreach (BoxCollider2D solid in solids.Where(box => box != own && own.Overlaps(box)))
                 {
-                    Vector2 d = t.position - solid.transform.position;
-                    float ox = (own.size.x + solid.size.x) / 2 - Math.Abs(d.x);
-                    float oy = (own.size.y + solid.size.y) / 2 - Math.Abs(d.y);
-                    if (ox < oy)
+                    Vector2 depth = own.Depth(solid);
+                    if (depth.x < depth.y)
                     {
-                        t.position.x += d.x < 0 ? -ox : ox;
+                        t.position.x += t.position.x < solid.transform.position.x ? -depth.x : depth.x;
                         body.velocity.x = 0;
                     }
                     else
                     {
-                        t.position.y += d.y < 0 ? -oy : oy;
+                        t.position.y += t.position.y < solid.transform.position.y ? -depth.y : depth.y;
                         body.velocity.y = 0;
                     }
                 }
@@ -148,13 +146,15 @@ namespace UnityEngine
 
         static void Touch((BoxCollider2D a, BoxCollider2D b) pair, string message)
         {
-            foreach (MonoBehaviour mb in pair.a.gameObject.components.OfType<MonoBehaviour>().ToList())
+            Tell(pair.a.gameObject, message, pair.b);
+            Tell(pair.b.gameObject, message, pair.a);
+        }
+
+        static void Tell(GameObject go, string message, Collider2D other)
+        {
+            foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
             {
-                Send(mb, message, pair.b);
-            }
-            foreach (MonoBehaviour mb in pair.b.gameObject.components.OfType<MonoBehaviour>().ToList())
-            {
-                Send(mb, message, pair.a);
+                Send(mb, message, other);
             }
         }
 
