@@ -42,9 +42,9 @@ namespace MainGame
                     AudioManager.instance.PlaySFX(AudioManager.instance.door_Lock);
                 }
             }
-            else
+            else if (collision.CompareTag("Player"))
             {
-                // Runs for any non-player collider and for the player once the door is open.
+                // Runs for the player once the door is open.
                 unityEvent.Invoke();
                 AudioManager.instance.PlaySFX(AudioManager.instance.door);
             }

@@ -31,6 +31,8 @@ namespace MainGame
 
         public bool canTurn = true;
 
+        Coroutine runDelay;
+
 
         private void Awake()
         {
@@ -175,6 +177,11 @@ namespace MainGame
         }
         public void Run_Animation(Vector2 movementX)
         {
+            // Only the latest drop below full deflection may end the run.
+            if (runDelay != null)
+            {
+                StopCoroutine(runDelay);
+            }
             // Counts as running only at full stick deflection of 1 or -1.
             if (movementX.x >= 1f || movementX.x <= -1)
             {
@@ -188,8 +195,7 @@ namespace MainGame
             }
             else
             {
-                // Each call below full deflection starts another delay, so several can be pending.
-                StartCoroutine(WaitABit(1f));
+                runDelay = StartCoroutine(WaitABit(1f));
 
                 IEnumerator WaitABit(float t)
                 {

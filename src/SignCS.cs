@@ -61,9 +61,8 @@ namespace MainGame
         {
             if (collision.CompareTag("Player") && IsOpen)
             {
-                // The arrow stays hidden after the first visit, since no path sets it active
-                // again.
-                arrow.SetActive(false);
+                // The arrow shows again once the player leaves.
+                arrow.SetActive(true);
                 IsOpen = false;
                 showSign.SetActive(false);
             }

@@ -84,6 +84,8 @@ namespace UnityEngine
             }
         }
 
+        internal static void Stop(IEnumerator routine) => waiting.RemoveAll(wait => wait.routine == routine);
+
         // Gravity and velocity move each body; a solid body is then pushed out of the solid boxes
         // it entered, along the shallower side, and stops moving that way.
         static void Physics()

@@ -97,9 +97,21 @@ namespace UnityEngine
         internal bool awoken, started;
 
         // Runs at once up to the first yield; the host resumes it when its wait is over.
-        public void StartCoroutine(IEnumerator routine) => Engine.Resume(routine);
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            Engine.Resume(routine);
+            return new Coroutine(routine);
+        }
+
+        public void StopCoroutine(Coroutine coroutine) => Engine.Stop(coroutine.routine);
 
         public static void print(object message) => Debug.Log(message);
+    }
+
+    public class Coroutine
+    {
+        internal readonly IEnumerator routine;
+        internal Coroutine(IEnumerator routine) => this.routine = routine;
     }
 
     public class WaitForSeconds

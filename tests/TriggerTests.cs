@@ -39,6 +39,12 @@ namespace MainGame.Tests
             Assert.True(Played("door_Lock"));
             Assert.False(Played("key_Use"));
             Assert.True(level.wall.activeSelf);
+
+            // A key with a body, trailing the player into the door, doesn't open it.
+            level.keys[0].gameObject.AddComponent<Rigidbody2D>().gravityScale = 0;
+            Engine.Play(0.3f);
+            Assert.False(Played("door"));
+            Assert.True(level.wall.activeSelf);
         }
 
         [Theory]
