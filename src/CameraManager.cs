@@ -39,7 +39,7 @@ namespace MainGame
         /// Applies one camera state; only confiner, taunt and feedBackKonami change anything, the
         /// others fall through unchanged.
         /// </summary>
-        public void CameraHanleState(CameraState state)
+        public void CameraHandleState(CameraState state)
         {
             switch (state)
             {
@@ -101,11 +101,11 @@ namespace MainGame
             cameraCineMachine = currentCamera.GetComponent<CinemachineVirtualCamera>();
 
             // Confiner runs first so a taunt in the same frame overrides its zoom with 0.35.
-            CameraHanleState(CameraState.confiner);
+            CameraHandleState(CameraState.confiner);
 
             if (animationCS.isTaunting)
             {
-                CameraHanleState(CameraState.taunt);
+                CameraHandleState(CameraState.taunt);
             }
         }
         public void SwitchCamera()

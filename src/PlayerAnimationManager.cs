@@ -134,7 +134,7 @@ namespace MainGame
                     playerTransform.localScale = new Vector3(playerCS.PlayerXDirection(), 1f, 1f);
                     if (facingRight == true)
                     {
-                        WalkTurnnig_Animation();
+                        WalkTurning_Animation();
                     }
 
                     facingRight = false;
@@ -144,7 +144,7 @@ namespace MainGame
                     playerTransform.localScale = new Vector3(playerCS.PlayerXDirection(), 1f, 1f);
                     if (facingRight == false)
                     {
-                        WalkTurnnig_Animation();
+                        WalkTurning_Animation();
                     }
 
                     facingRight = true;
@@ -299,7 +299,7 @@ namespace MainGame
             }
         }
 
-        void WalkTurnnig_Animation()
+        void WalkTurning_Animation()
         {
             if (playerCS.isCrouching || playerCS.isDashing)
             {

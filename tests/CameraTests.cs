@@ -32,7 +32,7 @@ namespace MainGame.Tests
             Engine.Step();
             Assert.Equal(0.35f, CameraSize);
 
-            level.cameraManager.CameraHanleState(CameraManager.CameraState.feedBackKonami);
+            level.cameraManager.CameraHandleState(CameraManager.CameraState.feedBackKonami);
             Assert.False(level.control.canMove || level.control.canJump || level.control.canDash);
         }
     }
